@@ -22,5 +22,11 @@ pgrep -x Xvfb >/dev/null || { Xvfb :99 -screen 0 1024x768x24 >/dev/null 2>&1 & s
 mysqladmin ping >/dev/null 2>&1 || service mariadb start
 mysql -e "CREATE USER IF NOT EXISTS 'ibn'@'%' IDENTIFIED BY 'ibn'; GRANT ALL ON *.* TO 'ibn'@'%'; CREATE USER IF NOT EXISTS 'ibn'@'localhost' IDENTIFIED BY 'ibn'; GRANT ALL ON *.* TO 'ibn'@'localhost';"
 
+# The stand-in schema with its sample data, in the main database ibn and the company database acme.
+for db in ibn acme; do
+	mysql -e "DROP DATABASE IF EXISTS $db; CREATE DATABASE $db"
+	sed 's/^GO$/$$/' stubs/schema/ibn.sql stubs/sample.sql | mysql --delimiter='$$' "$db"
+done
+
 dotnet build Backend.slnx
 dotnet test Backend.slnx --no-build

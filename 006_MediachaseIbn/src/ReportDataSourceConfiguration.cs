@@ -61,9 +61,10 @@ namespace Mediachase.Ibn
             if (mWrapper == null)
             {
                 // When no wrapper exists for this key, a new one is built from the declared
-                // modules and the caller's parameters.
+                // modules and the caller's parameters, and kept for the next calls.
                 mWrapper = new IbnPortalModulesWrapper();
                 mWrapper.Init(_controlHash, parameters);
+                _modulesHash[portalConnectionString] = mWrapper;
             }
             return mWrapper;
         }

@@ -1,0 +1,9 @@
+namespace Mediachase.Ibn.ObjectModel
+{
+	/// <summary>
+	/// Identifies a contact group.
+	/// </summary>
+	public class ContactGroup : IbnObject
+	{
+	}
+}

@@ -1,0 +1,9 @@
+namespace Mediachase.Ibn.ObjectModel
+{
+	/// <summary>
+	/// Identifies a project portfolio.
+	/// </summary>
+	public class Portfolio : IbnObject
+	{
+	}
+}
