@@ -13,18 +13,29 @@ namespace Backend.Tests
 	/// The report data source as the host calls it, for a request to the company domain
 	/// acme.local of the stand-in schema's sample data, with the example entry point module.
 	/// </summary>
+	public static class WebRequest
+	{
+		/// <summary>
+		/// Gives this thread the HttpContext of a request to the URL, as the host does. Outside a
+		/// hosted application Mono's web config system cannot read the config file, so the test
+		/// host's own config system stays in place.
+		/// </summary>
+		public static void Begin(string url)
+		{
+			System.Reflection.FieldInfo configSystem = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+			object hostConfigSystem = configSystem.GetValue(null);
+			HttpContext.Current = new HttpContext(new HttpRequest("", url, ""), new HttpResponse(new StringWriter()));
+			configSystem.SetValue(null, hostConfigSystem);
+		}
+	}
+
 	public class ReportDataSourceTests
 	{
 		readonly ReportDataSource _service;
 
 		public ReportDataSourceTests()
 		{
-			// Outside a hosted application Mono's web config system cannot read the config file:
-			// the test host's own config system stays in place.
-			System.Reflection.FieldInfo configSystem = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-			object hostConfigSystem = configSystem.GetValue(null);
-			HttpContext.Current = new HttpContext(new HttpRequest("ReportDataSource.asmx", "http://acme.local/ReportDataSource.asmx", ""), new HttpResponse(new StringWriter()));
-			configSystem.SetValue(null, hostConfigSystem);
+			WebRequest.Begin("http://acme.local/ReportDataSource.asmx");
 			_service = new ReportDataSource();
 		}
 

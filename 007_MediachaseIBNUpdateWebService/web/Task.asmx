@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" Class="Mediachase.IBN.UpdateWebService.Task, Mediachase.IBN.UpdateWebService" %>
