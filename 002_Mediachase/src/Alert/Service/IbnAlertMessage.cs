@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Specialized;
 using System.Configuration;
 using System.Net;
