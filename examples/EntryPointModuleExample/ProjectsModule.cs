@@ -67,9 +67,11 @@ namespace EntryPointModuleExample
 
 		private void Fill(DataSet ds, DataTableInfo info, DeepElement deep, string sql, ArrayList sqlParameters)
 		{
+			bool infoOnly = deep != null && deep.Level == DeepLevel.Info;
 			ArrayList names = new ArrayList();
-			foreach (ColumnInfo ci in (deep != null && deep.Level == DeepLevel.Info) ? info.InfoColumns : (ColumnInfo[])new ArrayList(info.Columns).ToArray(typeof(ColumnInfo)))
-				names.Add(ci.Name);
+			foreach (ColumnInfo ci in info.Columns)
+				if (!infoOnly || ci.IsInfoColumn)
+					names.Add(ci.Name);
 
 			DataTable table = ds.Tables.Add(info.TableName);
 			using (IDataReader reader = SqlHelper.ExecuteReader(_connectionString, CommandType.Text, string.Format(sql, string.Join(", ", (string[])names.ToArray(typeof(string)))), (SqlParameter[])sqlParameters.ToArray(typeof(SqlParameter))))
