@@ -33,10 +33,14 @@ namespace Backend.Tests
 					(12, 0, 'http://example.com/', NULL, 'Site', 2, NOW(), 1);
 				INSERT INTO INCIDENTS (IncidentId, UID, CreatorId, ManagerId, Title, CreationDate) VALUES (20, UUID(), 1, 1, 'Crash', NOW()), (21, UUID(), 1, 3, 'Typo', NOW());
 				INSERT INTO INCIDENT_RESOURCES (IncidentId, PrincipalId, CanManage) VALUES (20, 1, 1), (20, 2, 0), (21, 1, 0), (21, 2, 0);
-				INSERT INTO DISCUSSIONS (ObjectTypeId, ObjectId, CreatorId, CreationDate, Text) VALUES (7, 20, 2, NOW(), 'First comment'), (4, 20, 2, NOW(), 'Not an issue');");
-			// What the target already holds: the issues' resources, and a file of issue 20 with an
-			// older version.
-			Target.RunText(@"INSERT INTO INCIDENT_RESOURCES (IncidentId, PrincipalId, CanManage) VALUES (20, 1, 1), (20, 2, 0), (21, 1, 0), (21, 2, 0);
+				INSERT INTO DISCUSSIONS (ObjectTypeId, ObjectId, CreatorId, CreationDate, Text) VALUES (7, 20, 2, NOW(), 'First comment'), (4, 20, 2, NOW(), 'Not an issue');
+				INSERT INTO fsc_Forums (ForumId, ContainerKey, Name, Created) VALUES (900, 'IncidentId_20', '', NOW());
+				INSERT INTO fsc_ForumThreads (ThreadId, ForumId, Name, Created) VALUES (910, 900, '', NOW());");
+			// What the target already holds: the issues' resources, the forum of issue 20, and a file
+			// of issue 20 with an older version.
+			Target.RunText(@"INSERT INTO fsc_Forums (ForumId, ContainerKey, Name, Created) VALUES (900, 'IncidentId_20', '', NOW());
+				INSERT INTO fsc_ForumThreads (ThreadId, ForumId, Name, Created) VALUES (910, 900, '', NOW());
+				INSERT INTO INCIDENT_RESOURCES (IncidentId, PrincipalId, CanManage) VALUES (20, 1, 1), (20, 2, 0), (21, 1, 0), (21, 2, 0);
 				INSERT INTO fsc_Directories (DirectoryId, ContainerKey, Name, Path, CreatorId, Created, ModifierId, Modified) VALUES (100, 'IncidentId_20', 'root', '.', 1, NOW(), 1, NOW());
 				INSERT INTO fsc_Files (FileId, Name, DirectoryId, FileBinaryId, CreatorId, Created, ModifierId, Modified) VALUES (200, 'Log.txt', 100, 300, 1, NOW(), 1, NOW());
 				INSERT INTO fsc_Files_History (FileId, FileBinaryId, Name, ModifierId, Modified) VALUES (200, 299, 'Log.txt', 2, NOW());");
@@ -102,7 +106,7 @@ namespace Backend.Tests
 		{
 			Assert.Equal(new[] { "20|1|False", "21|-1|True" }, _db.Rows("SELECT IncidentId, ResponsibleId, IsResponsibleGroup FROM INCIDENTS ORDER BY IncidentId"));
 			Assert.Equal(new[] { "20|1|True", "20|2|False", "21|1|True", "21|2|True" }, _db.Rows("SELECT IncidentId, PrincipalId, IsResponsible FROM INCIDENT_RESOURCES ORDER BY IncidentId, PrincipalId"));
-			Assert.Equal(new[] { "IncidentId_20", "IncidentId_21" }, _db.Rows("SELECT F.ContainerKey FROM fsc_Forums F JOIN fsc_ForumThreads T ON T.ForumId = F.ForumId ORDER BY F.ContainerKey"));
+			Assert.Equal(new[] { "IncidentId_20|900|910", "IncidentId_21|901|911" }, _db.Rows("SELECT F.ContainerKey, F.ForumId, T.ThreadId FROM fsc_Forums F JOIN fsc_ForumThreads T ON T.ForumId = F.ForumId ORDER BY F.ContainerKey"));
 		}
 
 		[Fact]

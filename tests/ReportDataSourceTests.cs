@@ -72,7 +72,7 @@ namespace Backend.Tests
 			Assert.Equal(2, ds.Tables["Projects"].Rows.Count);
 			Assert.False(ds.Tables["Tasks"].Columns.Contains("ProjectId"));
 
-			ds = _service.GetDataSet2("ann", "secret", "Projects", "", "info(Tasks, Users)");
+			ds = _service.GetDataSet2("ann", "secret", "Projects", "", "info(Projects, Tasks)");
 			Assert.Equal(3, ds.Tables["Tasks"].Rows.Count);
 			Assert.Equal(2, ds.Tables["Tasks"].Columns.Count);
 

@@ -308,7 +308,7 @@ namespace Mediachase.Ibn
                         string separator = ",";
                         string[] tableNames = tables.Split(separator.ToCharArray());
                         foreach (string tableName in tableNames)
-                            retVal.Deeps.Add(new DeepElement(tableName, (DeepLevel)Enum.Parse(typeof(DeepLevel), mode, true)));
+                            retVal.Deeps.Add(new DeepElement(tableName.Trim(), (DeepLevel)Enum.Parse(typeof(DeepLevel), mode, true)));
                     }
                 }
             }

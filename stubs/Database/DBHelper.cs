@@ -21,6 +21,12 @@ namespace Mediachase.Database
 		/// </summary>
 		private static Regex _reIdentity = new Regex(@"\s*SELECT\s+@retval\s*=\s*@@IDENTITY\s*$", RegexOptions.IgnoreCase);
 
+		/// <summary>
+		/// SQL Server's text join: a quoted text, + and a name or a call such as LTRIM(STR(I.Id)).
+		/// MariaDB adds numbers there, so it becomes CONCAT.
+		/// </summary>
+		private static Regex _reTextJoin = new Regex(@"(?<text>'(?:[^']|'')*')\s*\+\s*(?<expr>\w+(?:\.\w+)*(?:\((?>[^()]+|\((?<d>)|\)(?<-d>))*(?(d)(?!))\))?)");
+
 		public DBHelper(string connectionString)
 		{
 			_connectionString = connectionString;
@@ -53,7 +59,7 @@ namespace Mediachase.Database
 		/// </summary>
 		public IDataReader RunTextDataReader(string sql, params SqlParameter[] parameters)
 		{
-			return SqlHelper.ExecuteReader(_connectionString, CommandType.Text, sql, parameters);
+			return SqlHelper.ExecuteReader(_connectionString, CommandType.Text, Concat(sql), parameters);
 		}
 
 		/// <summary>
@@ -61,7 +67,7 @@ namespace Mediachase.Database
 		/// </summary>
 		public int RunText(string sql, params SqlParameter[] parameters)
 		{
-			return SqlHelper.ExecuteNonQuery(_connectionString, CommandType.Text, sql, parameters);
+			return SqlHelper.ExecuteNonQuery(_connectionString, CommandType.Text, Concat(sql), parameters);
 		}
 
 		/// <summary>
@@ -70,9 +76,17 @@ namespace Mediachase.Database
 		/// </summary>
 		public int RunTextInteger(string sql, params SqlParameter[] parameters)
 		{
-			sql = _reIdentity.Replace(sql, "; SELECT LAST_INSERT_ID()");
+			sql = _reIdentity.Replace(Concat(sql), "; SELECT LAST_INSERT_ID()");
 			object result = SqlHelper.ExecuteScalar(_connectionString, CommandType.Text, sql, parameters);
 			return (result == null || result == DBNull.Value) ? 0 : Convert.ToInt32(result);
+		}
+
+		/// <summary>
+		/// Gives the SQL's text joins their SQL Server meaning.
+		/// </summary>
+		private static string Concat(string sql)
+		{
+			return _reTextJoin.Replace(sql, "CONCAT(${text}, ${expr})");
 		}
 
 		/// <summary>
