@@ -222,11 +222,11 @@ namespace Mediachase.IBN.Business
 		/// </summary>
 		public static void Update(int ProjectId, string Title, string Description, string Goals, string Scope, string Deliverables,
 			int ManagerId, int ExecManagerId, DateTime TargetStartDate, DateTime TargetFinishDate, DateTime ActualStartDate, DateTime ActualFinishDate,
-			int StatusId, int TypeId, int CalendarId, int VCardId, int OrgId, int CurrencyId, int PriorityId, int InitialPhaseId, int PhaseId,
+			int StatusId, int TypeId, int CalendarId, int OrgId, int VCardId, int CurrencyId, int PriorityId, int InitialPhaseId, int PhaseId,
 			int PercentCompleted, int RiskLevelId, ArrayList Categories, ArrayList ProjectCategories, ArrayList ProjectGroups)
 		{
 			Records.Projects.Update(ProjectId, new { Title, Description, Goals, Scope, Deliverables, ManagerId, ExecManagerId,
-				TargetStartDate, TargetFinishDate, ActualStartDate, ActualFinishDate, StatusId, TypeId, CalendarId, VCardId, OrgId, CurrencyId,
+				TargetStartDate, TargetFinishDate, ActualStartDate, ActualFinishDate, StatusId, TypeId, CalendarId, OrgId, VCardId, CurrencyId,
 				PriorityId, InitialPhaseId, PhaseId, PercentCompleted, RiskLevelId, GeneralCategories = Categories, ProjectCategories, ProjectGroups });
 		}
 	}
