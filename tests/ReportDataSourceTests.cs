@@ -67,6 +67,7 @@ namespace Backend.Tests
 			Assert.Single(ds.Tables["Projects"].Rows);
 			Assert.Equal(2, ds.Tables["Tasks"].Rows.Count);
 			Assert.False(ds.Tables["Tasks"].Columns.Contains("ProjectId"));
+			Assert.Equal(3, _service.GetDataSet2("ann", "secret", "Projects", "", "DLninfo").Tables["Tasks"].Rows.Count);
 
 			ds = _service.GetDataSet2("ann", "secret", "Projects", "", "deep = DLD1fullinfo");
 			Assert.Equal(2, ds.Tables["Projects"].Rows.Count);

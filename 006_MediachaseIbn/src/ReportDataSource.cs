@@ -256,10 +256,12 @@ namespace Mediachase.Ibn
                 {
                     //deep is enumeration
                     DataTableInfo rootInfo = _config.GetRootTableInfo(entryPoint, parameters);
-                    // Form is DL or DLD, then a level digit, then a mode, case-insensitive. For
-                    // example, "DL2info" gives type "DL", level 2 and mode "info".
+                    // Form is DL or DLD, then a level digit or n, then a mode, case-insensitive.
+                    // For example, "DL2info" gives type "DL", level 2 and mode "info".
                     string strDeepType = Regex.Match(deep, @"(?<type>DL[D]?)(?<level>[0-9]|[nN])(?<mode>info|fullinfo|metafield|none)", RegexOptions.IgnoreCase).Groups["type"].Value;
-                    int intDeepLevel = int.Parse(Regex.Match(deep, @"(?<type>DL[D]?)(?<level>[0-9]|[nN])(?<mode>info|fullinfo|metafield|none)", RegexOptions.IgnoreCase).Groups["level"].Value);
+                    string strDeepLevel = Regex.Match(deep, @"(?<type>DL[D]?)(?<level>[0-9]|[nN])(?<mode>info|fullinfo|metafield|none)", RegexOptions.IgnoreCase).Groups["level"].Value;
+                    // Level "n" reaches every generation below the root.
+                    int intDeepLevel = strDeepLevel.ToUpper() == "N" ? int.MaxValue : int.Parse(strDeepLevel);
                     string strDeepMode = Regex.Match(deep, @"(?<type>DL[D]?)(?<level>[0-9]|[nN])(?<mode>info|fullinfo|metafield|none)", RegexOptions.IgnoreCase).Groups["mode"].Value;
                     // DL applies one mode to the root and to every descendant down to the given
                     // level.

@@ -205,6 +205,10 @@ namespace Mediachase.Ibn
             string sql = "SELECT db_name FROM COMPANIES WHERE domain=@domain";
             //Get db name correspongind to domain name
             string objConnectionString = (string)Mediachase.MetaDataPlus.Common.SqlHelper.ExecuteScalar(securityConnectionString, CommandType.Text, sql, new SqlParameter("@domain", domain));
+            if (objConnectionString == null)
+            {
+                throw new Exception("Unknown domain.");
+            }
             // For example, if the domain row holds "Acme", the result is "server=s;Initial
             // Catalog=Acme;uid=u".
             _portalConnection = portalConnectionString.Substring(0,beginIndex) + objConnectionString + portalConnectionString.Substring(endIndex);
