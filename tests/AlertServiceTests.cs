@@ -166,8 +166,10 @@ namespace Backend.Tests
 		{
 			using (AlertServiceHost host = new AlertServiceHost())
 			{
-				host.Send(host.Service.CreateEmailAlert(), "dan@example.com", "Sent before stop");
-				AlertServiceHost.WaitFor(() => host.Mails().Any(m => m.Contains("dan@example.com")));
+				// A burst leaves more than 64 finished sends for Stop to wait on.
+				for (int i = 0; i < 100; i++)
+					host.Send(host.Service.CreateEmailAlert(), "dan" + i + "@example.com", "Sent before stop");
+				AlertServiceHost.WaitFor(() => host.Mails().Count(m => m.Contains("Sent before stop")) == 100);
 				Assert.True(host.Stop());
 				Assert.Contains("Stop: Wait complete.", host.EventLog());
 			}

@@ -104,7 +104,7 @@ namespace Mediachase.Alert.Service
 		{
 			// The processor's handle is registered so that Stop waits for the loop to exit. Each
 			// call starts another processor.
-			AutoResetEvent queueProcessorFinished = new AutoResetEvent(false);
+			ManualResetEvent queueProcessorFinished = new ManualResetEvent(false);
 			_waitObjects[queueProcessorFinished] = true;
 			ThreadPool.QueueUserWorkItem(new WaitCallback(this.QueueProcessor), queueProcessorFinished);
 		}
@@ -115,11 +115,15 @@ namespace Mediachase.Alert.Service
 		public void Stop()
 		{
 			// The flag is raised before Set, so the woken processor sees it when it re-checks the
-			// loop condition.
-			Interlocked.Increment(ref _cancelAllOperations);
+			// loop condition. It is raised under the queue lock, so the processor cannot reset the
+			// event after this Set.
+			lock (_messageQueue)
+			{
+				Interlocked.Increment(ref _cancelAllOperations);
+			}
 			_queueIsNotEmpty.Set();//so that queue processor can proceed
 
-			//separate arrays for waitOne and waitAll
+			//separate arrays for the processor's waits and Stop's waits
 			//  otherwise there is a chance that WaitOne fails with insufficient semaphores
 
 			WaitHandle[] waitObjects2 = null;
@@ -130,7 +134,11 @@ namespace Mediachase.Alert.Service
 			}
 
 			Log.WriteEntry(String.Format(CultureInfo.InvariantCulture, "Stop: Threads to wait: {0}.", waitObjects2.Length));
-			WaitHandle.WaitAll(waitObjects2);
+			// One wait per handle, as WaitAll takes at most 64 handles.
+			foreach (WaitHandle waitHandle in waitObjects2)
+			{
+				waitHandle.WaitOne();
+			}
 
 			Log.WriteEntry("Stop: Wait complete.");
 		}
@@ -152,8 +160,9 @@ namespace Mediachase.Alert.Service
 						waitObjects2 = new ArrayList();
 						foreach (WaitHandle waitHandle in _waitObjects.Keys)
 						{
-							// A zero timeout tests without blocking. A signalled handle is
-							// removed, so Stop waits only for threads still running.
+							// A zero timeout tests without blocking, and a manual-reset handle
+							// stays set for a Stop that copied it. A signalled handle is removed,
+							// so Stop waits only for threads still running.
 							if (waitHandle.WaitOne(0, false))
 							{
 								waitObjects2.Add(waitHandle);
@@ -197,7 +206,7 @@ namespace Mediachase.Alert.Service
 				{
 					if (message != null)//process next message
 					{
-						AutoResetEvent waitObject = new AutoResetEvent(false);
+						ManualResetEvent waitObject = new ManualResetEvent(false);
 						lock (_waitObjects)
 						{
 							// The handle is registered before the work item is queued, so
@@ -210,7 +219,15 @@ namespace Mediachase.Alert.Service
 					else
 					{
 						//all have been processed
-						_queueIsNotEmpty.Reset();//so that queue processor can wait for arrival of new items
+						lock (_messageQueue)
+						{
+							// Checked again under the lock that BeginSend and Stop take, so a
+							// message or a stop that came after the empty check keeps the event set.
+							if (_messageQueue.Count == 0 && _cancelAllOperations < 1)
+							{
+								_queueIsNotEmpty.Reset();//so that queue processor can wait for arrival of new items
+							}
+						}
 					}
 				}
 				catch (Exception ex)
@@ -222,7 +239,7 @@ namespace Mediachase.Alert.Service
 			}
 
 			Log.WriteEntry("QueueProcessor: Terminated.");
-			((AutoResetEvent)state).Set();
+			((ManualResetEvent)state).Set();
 		}
 
 		private void AsyncSendAlert(Object state)
@@ -256,7 +273,7 @@ namespace Mediachase.Alert.Service
 				}
 				Log.WriteEntry(body, EventLogEntryType.Error);
 			}
-			((AutoResetEvent)state).Set();
+			((ManualResetEvent)state).Set();
 		}
 	}
 }
