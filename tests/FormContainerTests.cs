@@ -16,7 +16,8 @@ namespace Backend.Tests
 
 			ADXOlFormContainer.RegisterFunction(typeof(ADXOlFormContainer));
 			Assert.NotNull(Registry.ClassesRoot.OpenSubKey(clsid + "\\Control"));
-			Assert.NotNull(Registry.ClassesRoot.OpenSubKey(category));
+			// The control drives Outlook, so it is not marked safe for scripting.
+			Assert.Null(Registry.ClassesRoot.OpenSubKey(category));
 
 			ADXOlFormContainer.UnregisterFunction(typeof(ADXOlFormContainer));
 			Assert.Null(Registry.ClassesRoot.OpenSubKey(clsid + "\\Control"));

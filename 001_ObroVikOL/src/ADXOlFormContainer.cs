@@ -71,6 +71,8 @@ namespace ObroVik.OL
 						("CLSID\\{" + t.GUID.ToString() + "}\\Implemented Categories\\{" + CATID_SafeForScripting + "}");
 					RegistryKey Key1 = Registry.ClassesRoot.CreateSubKey
 						("CLSID\\{" + t.GUID.ToString() + "}\\Implemented Categories\\{" + CATID_SafeForInitializing + "}");
+					Key.Close();
+					Key1.Close();
 				}
 				catch (Exception) {;}
 			}
@@ -467,8 +469,8 @@ namespace ObroVik.OL
 		{
 			// Adds the registration for the control.
 			ComHelper.ControlRegister(t);
-			// Adds the registration for safe initializing.
-			ComHelper.RegisterSafeForScripting(t);
+			// The control starts and drives Outlook, so it is not marked safe for scripting or
+			// initializing, and a web page cannot script it.
 		}
 		[ComUnregisterFunctionAttribute]
 		public static void UnregisterFunction(Type t)
